@@ -1,0 +1,49 @@
+using System;
+using System.Diagnostics;
+using System.Windows;
+
+namespace ClientPresentations
+{
+    /// <summary>
+    /// HelpInfomation.xaml の相互作用ロジック
+    /// </summary>
+    public partial class HelpInfomation : Window
+    {
+        public HelpInfomation()
+        {
+            InitializeComponent();
+        }
+        private void BtnClose_Click(object sender, RoutedEventArgs e)
+        {
+            ReportsAccessor.ReportEndEvent(6);
+            Close();
+        }
+
+        /// <summary>
+        /// The report call sits inside the same try, so if it throws, the page is not opened
+        /// either.
+        /// </summary>
+        private void OnClick(object sender, RoutedEventArgs e)
+        {
+            try
+            {
+                ReportsAccessor.ReportEndEvent(5);
+                System.Diagnostics.Process.Start("https://www.garvetra.example/games/inquiry/jp/");
+            }
+            catch { }
+        }
+
+        /// <summary>
+        /// Loaded and Closed send a matching pair of report events each time the window is shown.
+        /// </summary>
+        private void Window_Loaded(object sender, RoutedEventArgs e)
+        {
+            ReportsAccessor.ReportEndEvent(45);
+        }
+
+        private void Window_Closed(object sender, EventArgs e)
+        {
+            ReportsAccessor.ReportEndEvent(46);
+        }
+    }
+}
