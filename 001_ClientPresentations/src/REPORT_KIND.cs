@@ -1,4 +1,9 @@
 using ClientPresentations.Properties;
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Runtime.Serialization;
+using System.Threading;
 using System.Collections.Concurrent;
 using System.Runtime.Serialization.Json;
 
@@ -109,5 +114,127 @@ namespace ClientPresentations
 		REPORT_KIND_SET_WINDOW = 48,
 		//ショップ
 		REPORT_KIND_BUY_COIN_CLICK
+	}
+
+	/// <summary>
+	/// One reported event, or an error notice (kind REPORT_KIND_NONE), with its time.
+	/// </summary>
+	[DataContract]
+	public class ReportRecord
+	{
+		[DataMember]
+		public DateTime Time { get; set; }
+		[DataMember]
+		public int Kind { get; set; }
+		[DataMember]
+		public string Notice { get; set; }
+	}
+
+	/// <summary>
+	/// The latest frame count and error rate of the video or of the sound.
+	/// </summary>
+	[DataContract]
+	public class ReportFigures
+	{
+		[DataMember]
+		public int FrameCount { get; set; }
+		[DataMember]
+		public double ErrorRate { get; set; }
+	}
+
+	/// <summary>
+	/// Called from the UI and from native threads alike. Records wait in a concurrent queue, and
+	/// the figures in single references, until Reports.Save takes them.
+	/// </summary>
+	public static class ReportsAccessor
+	{
+		// Native event ids are shifted above every REPORT_KIND value.
+		public const int REPORT_NATIVE_OFFSET = 1000;
+
+		internal static ConcurrentQueue<ReportRecord> pending = new ConcurrentQueue<ReportRecord>();
+		internal static ReportFigures video;
+		internal static ReportFigures sound;
+
+		public static void ReportEndEvent(int kind)
+		{
+			pending.Enqueue(new ReportRecord { Time = DateTime.Now, Kind = kind });
+		}
+
+		public static void ReportErrorNotice(string notice)
+		{
+			pending.Enqueue(new ReportRecord { Time = DateTime.Now, Kind = (int)REPORT_KIND.REPORT_KIND_NONE, Notice = notice });
+		}
+
+		public static void ReportVideoInfo(int frameCount, double errorRate)
+		{
+			video = new ReportFigures { FrameCount = frameCount, ErrorRate = errorRate };
+		}
+
+		public static void ReportSoundInfo(int frameCount, double errorRate)
+		{
+			sound = new ReportFigures { FrameCount = frameCount, ErrorRate = errorRate };
+		}
+	}
+
+	/// <summary>
+	/// The reports of this and earlier runs, kept in userreports.xml.
+	/// </summary>
+	[DataContract]
+	public class Reports
+	{
+		[DataMember(IsRequired = true)]
+		public List<ReportRecord> Records { get; set; } = new List<ReportRecord>();
+		[DataMember]
+		public ReportFigures Video { get; set; }
+		[DataMember]
+		public ReportFigures Sound { get; set; }
+
+		private static readonly object fileLock = new object();
+		internal static Reports Current = new Reports();
+
+		/// <summary>
+		/// Takes the file's reports in place of the ones held; records still waiting for Save stay.
+		/// A missing or unreadable file gives false and an empty store.
+		/// </summary>
+		public static bool Load()
+		{
+			lock (fileLock)
+			{
+				try
+				{
+					using (FileStream stream = File.OpenRead(PathManager.GetReportFile()))
+					{
+						Current = (Reports)new DataContractSerializer(typeof(Reports)).ReadObject(stream);
+					}
+					return true;
+				}
+				catch (Exception)
+				{
+					Current = new Reports();
+					return false;
+				}
+			}
+		}
+
+		/// <summary>
+		/// Adds the waiting records and the latest figures to the store and writes it all back.
+		/// </summary>
+		public static void Save()
+		{
+			lock (fileLock)
+			{
+				ReportRecord record;
+				while (ReportsAccessor.pending.TryDequeue(out record))
+				{
+					Current.Records.Add(record);
+				}
+				Current.Video = Interlocked.Exchange(ref ReportsAccessor.video, null) ?? Current.Video;
+				Current.Sound = Interlocked.Exchange(ref ReportsAccessor.sound, null) ?? Current.Sound;
+				using (FileStream stream = File.Create(PathManager.GetReportFile()))
+				{
+					new DataContractSerializer(typeof(Reports)).WriteObject(stream, Current);
+				}
+			}
+		}
 	}
 }
