@@ -42,7 +42,7 @@ namespace ClientPresentations {
         public List<Parameter> parameters { get; set; }
 
         const string systemVersion = "1.0.0.0";
-        const string baseurl = "https://pad-settings.example/game/eacloud/app/API/pad_settings/";
+        static string baseurl { get { return Properties.Settings.Default.PadSettingsUrl; } }
         /// <summary>
         /// Downloads the settings for gameId and caches every image they name. Returns null if any
         /// image cannot be cached; network and parse errors propagate. Example file name for game

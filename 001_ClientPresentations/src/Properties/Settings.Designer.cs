@@ -119,5 +119,17 @@ namespace ClientPresentations.Properties {
                 this["PrevVideoDecoder"] = value;
             }
         }
+
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("https://pad-settings.example/game/eacloud/app/API/pad_settings/")]
+        public string PadSettingsUrl {
+            get {
+                return ((string)(this["PadSettingsUrl"]));
+            }
+            set {
+                this["PadSettingsUrl"] = value;
+            }
+        }
     }
 }

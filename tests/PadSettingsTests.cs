@@ -1,0 +1,72 @@
+using System;
+using System.IO;
+using System.Text;
+using ClientPresentations;
+using Xunit;
+
+namespace Client.Tests
+{
+    public class PadSettingsTests : IDisposable
+    {
+        private readonly PadSettingsServer server = new PadSettingsServer();
+        private readonly string gameId = "padtest" + Guid.NewGuid().ToString("N");
+
+        public void Dispose()
+        {
+            server.Dispose();
+            Directory.Delete(PathManager.GetChacheDir(gameId), true);
+        }
+
+        private void ServeSettings(string secondImage)
+        {
+            string json = "{\"version\":\"2.0\",\"type\":\"pad\",\"DtoAValue\":\"100\",\"AtoDBorder\":\"50\",\"image\":\"all.png\","
+                + "\"parameters\":[{\"name\":\"攻撃\",\"input\":\"11\",\"image\":\"a.png\"},{\"name\":\"防御\",\"input\":\"12\"" + secondImage + "}]}";
+            server.Files[gameId + "/" + gameId + "_1.0.0.0.json"] = Encoding.GetEncoding("Shift_JIS").GetBytes(json);
+            server.Files[gameId + "/all.png"] = new byte[] { 1, 2, 3 };
+            server.Files[gameId + "/a.png"] = new byte[] { 4, 5 };
+            server.Files[gameId + "/b.png"] = new byte[] { 6 };
+        }
+
+        [Fact]
+        public void Load_ParsesTheGamesSettings_AndCachesItsImages()
+        {
+            ServeSettings(",\"image\":\"b.png\"");
+
+            SystemSettings settings = new SystemSettings().load(gameId);
+
+            Assert.Equal("2.0", settings.version);
+            Assert.Equal("50", settings.AtoDBorder);
+            Assert.Equal("防御", settings.parameters[1].name);
+            Assert.Equal("12", settings.parameters[1].input);
+            string cache = PathManager.GetChacheDir(gameId);
+            Assert.Equal(new byte[] { 1, 2, 3 }, File.ReadAllBytes(cache + "/all.png"));
+            Assert.Equal(new byte[] { 6 }, File.ReadAllBytes(cache + "/b.png"));
+        }
+
+        [Fact]
+        public void Load_GivesNull_WhenAParameterNamesNoImage()
+        {
+            ServeSettings("");
+
+            Assert.Null(new SystemSettings().load(gameId));
+        }
+
+        [Fact]
+        public void ChacheImage_RefusesANameThatLeavesTheCacheFolder()
+        {
+            Assert.False(new SystemSettings().chacheImage(gameId, "../escape.png"));
+            Assert.Empty(server.Requests);
+        }
+
+        [Fact]
+        public void ChacheImage_FetchesAnImageOnlyOnce()
+        {
+            ServeSettings(",\"image\":\"b.png\"");
+
+            Assert.True(new SystemSettings().chacheImage(gameId, "a.png"));
+            Assert.True(new SystemSettings().chacheImage(gameId, "a.png"));
+
+            Assert.Equal(1, server.Requests[gameId + "/a.png"]);
+        }
+    }
+}
