@@ -1,5 +1,7 @@
+using System;
 using System.IO;
 using System.Linq;
+using System.Runtime.InteropServices;
 using ClientPresentations;
 using Xunit;
 
@@ -11,10 +13,10 @@ namespace Client.Tests
         public void PadAssignment_SurvivesSaveAndLoad()
         {
             Settings.Instance.setPadConfigAssign("storetest", "1.0,11,12");
-            Settings.Save();
+            Module1.SaveSettings();
             Settings.Instance.setPadConfigAssign("storetest", "changed");
 
-            Settings.Load();
+            Module1.LoadSettings();
 
             Assert.Equal("1.0,11,12", Settings.Instance.getPadConfigAssign("storetest"));
             Assert.Equal("", Settings.Instance.getPadConfigAssign("no-such-game"));
@@ -33,16 +35,20 @@ namespace Client.Tests
         }
 
         [Fact]
-        public void Reports_EventsNoticesAndFigures_ComeBackAfterSaveAndLoad()
+        public unsafe void Reports_EventsNoticesAndFigures_ComeBackAfterSaveAndLoad()
         {
-            ReportsAccessor.ReportEndEvent(ReportsAccessor.REPORT_NATIVE_OFFSET + 3);
-            ReportsAccessor.ReportErrorNotice("decoder failed");
-            ReportsAccessor.ReportErrorNotice(null);
-            ReportsAccessor.ReportVideoInfo(300, 0.25);
-            ReportsAccessor.ReportSoundInfo(200, 0.5);
-            Reports.Save();
+            Module1.ReportEndEvent(3);
+            IntPtr notice = Marshal.StringToHGlobalAnsi("decoder failed");
+            Module1.ReportErrorNotice((sbyte*)notice);
+            Marshal.FreeHGlobal(notice);
+            Module1.ReportErrorNotice(null);
+            Module1.ReportVideoInfo(300, 0.25);
+            Module1.ReportSoundInfo(200, 0.5);
+            Module1.SaveReports();
 
-            Assert.True(Reports.Load());
+            Module1.LoadReports();
+
+            Assert.True(Module1.IsReportsLoaded());
 
             Assert.Contains(Reports.Current.Records, r => r.Kind == 1003);
             Assert.Contains(Reports.Current.Records, r => r.Notice == "decoder failed");

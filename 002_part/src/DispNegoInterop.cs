@@ -12,6 +12,9 @@ public class DispNegoInterop : IDisposable
 {
     unsafe HWND__* m_hPresentWnd;
     ClientPresentations.DispNegotiation m_dispNego;
+    HwndSource m_source;
+    const int WS_CHILD = 0x40000000;
+    const int WS_VISIBLE = 0x10000000;
 
 	public unsafe DispNegoInterop()
 	{
@@ -36,6 +39,21 @@ public class DispNegoInterop : IDisposable
     void cleanup()
     {
     }
+
+	/// <summary>
+	/// Creates the negotiation view and hosts it as a child of the native window.
+	/// </summary>
+	public unsafe void CreateNegotiationView(IntPtr presentWnd)
+	{
+		m_hPresentWnd = (HWND__*)presentWnd.ToPointer();
+		m_dispNego = new ClientPresentations.DispNegotiation();
+		HwndSourceParameters parameters = new HwndSourceParameters("DispNegotiation");
+		parameters.ParentWindow = presentWnd;
+		parameters.WindowStyle = WS_CHILD | WS_VISIBLE;
+		m_source = new HwndSource(parameters);
+		m_source.SizeToContent = System.Windows.SizeToContent.WidthAndHeight;
+		m_source.RootVisual = m_dispNego;
+	}
 
 	/// <summary>
 	/// Reads null-terminated ANSI text from native memory, and the other setters use the same

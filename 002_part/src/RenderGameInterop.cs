@@ -12,6 +12,8 @@ using ClientPresentations;
 public class RenderGameInterop : IDisposable
 {
 	ClientPresentations.RenderGame		m_game;
+	// The native window that receives the game window's messages.
+	unsafe static AppWindowBase* wd;
 	public static int FAIL_CODE = -1;
 	public static bool FAIL_BOOL = false;
 	public RenderGameInterop()
@@ -36,6 +38,18 @@ public class RenderGameInterop : IDisposable
     void cleanup()
     {
     }
+
+	/// <summary>
+	/// Creates the game window, hooks its messages to the native window, and shows it.
+	/// </summary>
+	public unsafe ClientPresentations.RenderGame CreateGameWindow(IntPtr nativeWindow)
+	{
+		wd = (AppWindowBase*)nativeWindow.ToPointer();
+		m_game = new ClientPresentations.RenderGame();
+		HwndSource.FromHwnd(new WindowInteropHelper(m_game).EnsureHandle()).AddHook(WndProc);
+		m_game.Show();
+		return m_game;
+	}
 
     /// <summary>
     /// Always returns zero. handled is only ever set to true, so a message the window does not
