@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.IO;
+using System.Reflection;
 using ClientPresentations;
 using ClientPresentations.Properties;
 using Xunit;
@@ -43,9 +44,23 @@ namespace Client.Tests
             {
                 Assert.False(string.IsNullOrEmpty(new ConfigPad.ConfigData("row", pad, pad).config), "pad " + pad);
             }
-            Assert.NotEmpty(Resources.PAD_CONFIG_STATE_WAIT);
-            Assert.NotEmpty(Resources.PAD_CONFIG_STATE_CONFIG);
-            Assert.NotEmpty(Resources.PAD_CONFIG_STATE_ALL_CONFIG);
+            // The keys as the pad window's status bar spells them.
+            foreach (string key in new[] { "PAD_CONFIG_STATE_WAIT", "PAD_CONFIG_STATE_CONFIG", "PAD_CONFIG_STATE_ALL_CONFIG" })
+            {
+                Assert.False(string.IsNullOrEmpty(Resources.ResourceManager.GetString(key)), key);
+            }
+        }
+
+        [Fact]
+        public void Resources_EveryPropertyHasItsText()
+        {
+            foreach (var property in typeof(Resources).GetProperties(BindingFlags.Public | BindingFlags.Static))
+            {
+                if (property.PropertyType != typeof(string)) continue;
+                string text = (string)property.GetValue(null);
+                Assert.True(property.Name == "ApplicationCopyright" ? text == "" : !string.IsNullOrEmpty(text), property.Name);
+            }
+            Assert.Equal("接続中", Resources.Connecting);
         }
 
         [Fact]
