@@ -42,13 +42,12 @@ public class RenderGameInterop : IDisposable
 	/// <summary>
 	/// Creates the game window, hooks its messages to the native window, and shows it.
 	/// </summary>
-	public unsafe ClientPresentations.RenderGame CreateGameWindow(IntPtr nativeWindow)
+	public unsafe void CreateGameWindow(IntPtr nativeWindow)
 	{
 		wd = (AppWindowBase*)nativeWindow.ToPointer();
 		m_game = new ClientPresentations.RenderGame();
 		HwndSource.FromHwnd(new WindowInteropHelper(m_game).EnsureHandle()).AddHook(WndProc);
 		m_game.Show();
-		return m_game;
 	}
 
     /// <summary>
