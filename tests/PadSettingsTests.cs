@@ -68,5 +68,17 @@ namespace Client.Tests
 
             Assert.Equal(1, server.Requests[gameId + "/a.png"]);
         }
+
+        [Fact]
+        public void ChacheImage_FetchesAgain_AfterAFailedDownload()
+        {
+            Assert.Throws<System.Net.WebException>(() => new SystemSettings().chacheImage(gameId, "a.png"));
+            server.Files[gameId + "/a.png"] = new byte[] { 7, 8, 9, 10 };
+
+            Assert.True(new SystemSettings().chacheImage(gameId, "a.png"));
+
+            Assert.Equal(2, server.Requests[gameId + "/a.png"]);
+            Assert.Equal(new byte[] { 7, 8, 9, 10 }, File.ReadAllBytes(PathManager.GetChacheDir(gameId) + "/a.png"));
+        }
     }
 }

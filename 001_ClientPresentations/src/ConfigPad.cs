@@ -110,9 +110,9 @@ namespace ClientPresentations {
 
             //ダウンロード開始
             WebRequest req = WebRequest.Create( url );
-            // The file is always new here, because existing files returned earlier.
-            using (FileStream fo = new FileStream(chachedir + "/" + filename, FileMode.OpenOrCreate, FileAccess.Write)) {
-                using (WebResponse res = req.GetResponse()) {
+            using (WebResponse res = req.GetResponse()) {
+                // The file is always new here, because existing files returned earlier.
+                using (FileStream fo = new FileStream(chachedir + "/" + filename, FileMode.OpenOrCreate, FileAccess.Write)) {
                     using (Stream st = res.GetResponseStream()) {
                         int bufferLength;
                         byte[] buffer = new byte[1024];
