@@ -1,6 +1,10 @@
 using System;
 using System.IO;
+using System.Net;
+using System.Net.Sockets;
 using System.Text;
+using System.Threading;
+using System.Threading.Tasks;
 using ClientPresentations;
 using Xunit;
 
@@ -78,6 +82,37 @@ namespace Client.Tests
             Assert.True(new SystemSettings().chacheImage(gameId, "a.png"));
 
             Assert.Equal(2, server.Requests[gameId + "/a.png"]);
+            Assert.Equal(new byte[] { 7, 8, 9, 10 }, File.ReadAllBytes(PathManager.GetChacheDir(gameId) + "/a.png"));
+        }
+
+        [Fact]
+        public void ChacheImage_FetchesAgain_AfterADownloadCutOffMidway()
+        {
+            // A server that promises 10 bytes, sends 4 and resets the connection.
+            var cutter = new TcpListener(IPAddress.Loopback, 0);
+            cutter.Start();
+            var cut = Task.Run(() =>
+            {
+                using (Socket socket = cutter.AcceptSocket())
+                {
+                    socket.Receive(new byte[4096]);
+                    socket.Send(Encoding.ASCII.GetBytes("HTTP/1.1 200 OK\r\nContent-Length: 10\r\n\r\n\u0001\u0002\u0003\u0004"));
+                    Thread.Sleep(200);
+                    socket.LingerState = new LingerOption(true, 0);
+                }
+            });
+            string url = ClientPresentations.Properties.Settings.Default.PadSettingsUrl;
+            ClientPresentations.Properties.Settings.Default.PadSettingsUrl = "http://127.0.0.1:" + ((IPEndPoint)cutter.LocalEndpoint).Port + "/pad_settings/";
+
+            Assert.ThrowsAny<Exception>(() => new SystemSettings().chacheImage(gameId, "a.png"));
+            cut.Wait();
+            cutter.Stop();
+            ClientPresentations.Properties.Settings.Default.PadSettingsUrl = url;
+            server.Files[gameId + "/a.png"] = new byte[] { 7, 8, 9, 10 };
+
+            Assert.True(new SystemSettings().chacheImage(gameId, "a.png"));
+
+            Assert.Equal(1, server.Requests[gameId + "/a.png"]);
             Assert.Equal(new byte[] { 7, 8, 9, 10 }, File.ReadAllBytes(PathManager.GetChacheDir(gameId) + "/a.png"));
         }
     }

@@ -111,8 +111,9 @@ namespace ClientPresentations {
             //ダウンロード開始
             WebRequest req = WebRequest.Create( url );
             using (WebResponse res = req.GetResponse()) {
-                // The file is always new here, because existing files returned earlier.
-                using (FileStream fo = new FileStream(chachedir + "/" + filename, FileMode.OpenOrCreate, FileAccess.Write)) {
+                // The image is written to a .part file, emptied first, and takes its own name only
+                // once whole, so a download cut off midway leaves nothing that counts as cached.
+                using (FileStream fo = new FileStream(chachedir + "/" + filename + ".part", FileMode.Create, FileAccess.Write)) {
                     using (Stream st = res.GetResponseStream()) {
                         int bufferLength;
                         byte[] buffer = new byte[1024];
@@ -120,6 +121,8 @@ namespace ClientPresentations {
                         while ((bufferLength = st.Read(buffer, 0, buffer.Length)) > 0) {
                             fo.Write(buffer, 0, bufferLength);
                         }
+                        fo.Close();
+                        File.Move(chachedir + "/" + filename + ".part", chachedir + "/" + filename);
                         return true;
                     }
                 }
