@@ -192,7 +192,7 @@ namespace ClientPresentations {
             bool needOverwie = false;
 
             //保存してあるバージョンとサーババージョンが違った時とか
-            if( padConfigAssign.Length == serverData ){
+            if( padConfigAssign.Length < serverData + PARAM_DATA_START_INDEX ){
                 needOverwie = true;
 
             }else if( !padConfigAssign[PARAM_SYSTEM_VERSION_INDEX].Equals( padSystem.version ) ){
