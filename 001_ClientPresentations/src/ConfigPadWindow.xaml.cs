@@ -97,11 +97,13 @@ namespace ClientPresentations {
         }
 
         /// <summary>
-        /// Saves this game's mapping and then the settings store on every close. The close is never
-        /// cancelled.
+        /// Saves this game's mapping, once it is loaded, and then the settings store on every close.
+        /// The close is never cancelled.
         /// </summary>
         private void Window_Closing( object sender, CancelEventArgs e ) {
-            keyConfig.save();
+            if( isReady ){
+                keyConfig.save();
+            }
             Settings.Save();
             e.Cancel = false;
         }
