@@ -18,7 +18,7 @@ namespace Client.Tests
         public void Dispose()
         {
             server.Dispose();
-            Directory.Delete(PathManager.GetChacheDir(gameId), true);
+            Directory.Delete(PathManager.GetCacheDir(gameId), true);
         }
 
         private void ServeSettings(string secondImage)
@@ -42,7 +42,7 @@ namespace Client.Tests
             Assert.Equal("50", settings.AtoDBorder);
             Assert.Equal("防御", settings.parameters[1].name);
             Assert.Equal("12", settings.parameters[1].input);
-            string cache = PathManager.GetChacheDir(gameId);
+            string cache = PathManager.GetCacheDir(gameId);
             Assert.Equal(new byte[] { 1, 2, 3 }, File.ReadAllBytes(cache + "/all.png"));
             Assert.Equal(new byte[] { 6 }, File.ReadAllBytes(cache + "/b.png"));
         }
@@ -56,37 +56,37 @@ namespace Client.Tests
         }
 
         [Fact]
-        public void ChacheImage_RefusesANameThatLeavesTheCacheFolder()
+        public void CacheImage_RefusesANameThatLeavesTheCacheFolder()
         {
-            Assert.False(new SystemSettings().chacheImage(gameId, "../escape.png"));
+            Assert.False(new SystemSettings().cacheImage(gameId, "../escape.png"));
             Assert.Empty(server.Requests);
         }
 
         [Fact]
-        public void ChacheImage_FetchesAnImageOnlyOnce()
+        public void CacheImage_FetchesAnImageOnlyOnce()
         {
             ServeSettings(",\"image\":\"b.png\"");
 
-            Assert.True(new SystemSettings().chacheImage(gameId, "a.png"));
-            Assert.True(new SystemSettings().chacheImage(gameId, "a.png"));
+            Assert.True(new SystemSettings().cacheImage(gameId, "a.png"));
+            Assert.True(new SystemSettings().cacheImage(gameId, "a.png"));
 
             Assert.Equal(1, server.Requests[gameId + "/a.png"]);
         }
 
         [Fact]
-        public void ChacheImage_FetchesAgain_AfterAFailedDownload()
+        public void CacheImage_FetchesAgain_AfterAFailedDownload()
         {
-            Assert.Throws<System.Net.WebException>(() => new SystemSettings().chacheImage(gameId, "a.png"));
+            Assert.Throws<System.Net.WebException>(() => new SystemSettings().cacheImage(gameId, "a.png"));
             server.Files[gameId + "/a.png"] = new byte[] { 7, 8, 9, 10 };
 
-            Assert.True(new SystemSettings().chacheImage(gameId, "a.png"));
+            Assert.True(new SystemSettings().cacheImage(gameId, "a.png"));
 
             Assert.Equal(2, server.Requests[gameId + "/a.png"]);
-            Assert.Equal(new byte[] { 7, 8, 9, 10 }, File.ReadAllBytes(PathManager.GetChacheDir(gameId) + "/a.png"));
+            Assert.Equal(new byte[] { 7, 8, 9, 10 }, File.ReadAllBytes(PathManager.GetCacheDir(gameId) + "/a.png"));
         }
 
         [Fact]
-        public void ChacheImage_FetchesAgain_AfterADownloadCutOffMidway()
+        public void CacheImage_FetchesAgain_AfterADownloadCutOffMidway()
         {
             // A server that promises 10 bytes, sends 4 and resets the connection.
             var cutter = new TcpListener(IPAddress.Loopback, 0);
@@ -104,16 +104,16 @@ namespace Client.Tests
             string url = ClientPresentations.Properties.Settings.Default.PadSettingsUrl;
             ClientPresentations.Properties.Settings.Default.PadSettingsUrl = "http://127.0.0.1:" + ((IPEndPoint)cutter.LocalEndpoint).Port + "/pad_settings/";
 
-            Assert.ThrowsAny<Exception>(() => new SystemSettings().chacheImage(gameId, "a.png"));
+            Assert.ThrowsAny<Exception>(() => new SystemSettings().cacheImage(gameId, "a.png"));
             cut.Wait();
             cutter.Stop();
             ClientPresentations.Properties.Settings.Default.PadSettingsUrl = url;
             server.Files[gameId + "/a.png"] = new byte[] { 7, 8, 9, 10 };
 
-            Assert.True(new SystemSettings().chacheImage(gameId, "a.png"));
+            Assert.True(new SystemSettings().cacheImage(gameId, "a.png"));
 
             Assert.Equal(1, server.Requests[gameId + "/a.png"]);
-            Assert.Equal(new byte[] { 7, 8, 9, 10 }, File.ReadAllBytes(PathManager.GetChacheDir(gameId) + "/a.png"));
+            Assert.Equal(new byte[] { 7, 8, 9, 10 }, File.ReadAllBytes(PathManager.GetCacheDir(gameId) + "/a.png"));
         }
     }
 }

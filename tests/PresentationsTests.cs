@@ -13,12 +13,12 @@ namespace Client.Tests
     public class PresentationsTests
     {
         [Fact]
-        public void GetChacheDir_GivesNullForNoName_AndAFolderUnderTheWorkFolderForAName()
+        public void GetCacheDir_GivesNullForNoName_AndAFolderUnderTheWorkFolderForAName()
         {
-            Assert.Null(PathManager.GetChacheDir(null));
-            Assert.Null(PathManager.GetChacheDir(""));
+            Assert.Null(PathManager.GetCacheDir(null));
+            Assert.Null(PathManager.GetCacheDir(""));
 
-            string dir = PathManager.GetChacheDir("cachetest");
+            string dir = PathManager.GetCacheDir("cachetest");
             Assert.True(Directory.Exists(dir));
             Assert.StartsWith(PathManager.GetWorkDirPath(), dir);
         }

@@ -73,7 +73,7 @@ public class RenderGameInterop : IDisposable
 	/// Native function addresses arrive as 64-bit integers and are wrapped as IntPtr. Returns -1
 	/// when there is no game, otherwise whatever the game returns.
 	/// </summary>
-	public int SetRenderFunc(long pGetBackbafferFunc, long pRenderFunc)
+	public int SetRenderFunc(long pGetBackbufferFunc, long pRenderFunc)
 	{
 		if(m_game == null)
 		{
@@ -82,7 +82,7 @@ public class RenderGameInterop : IDisposable
 		IntPtr pGetBack = new IntPtr();
 		IntPtr pRender = new IntPtr();
 		pRender = new IntPtr(pRenderFunc);
-		pGetBack = new IntPtr(pGetBackbafferFunc);
+		pGetBack = new IntPtr(pGetBackbufferFunc);
 		return m_game.SetRenderFunc(pGetBack, pRender);
 	}
 	public void SetFullscreenMode()

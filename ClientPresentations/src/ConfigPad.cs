@@ -74,16 +74,16 @@ namespace ClientPresentations {
 
             //画像を取ってくる
             if(ss.image != "") {
-                if (!chacheImage( gameId, ss.image) ) {
+                if (!cacheImage( gameId, ss.image) ) {
                     return null;
                 }
             }
             // parameters must be present. Empty image names are skipped; a null name reaches
-            // chacheImage, returns false and fails the whole load.
+            // cacheImage, returns false and fails the whole load.
             for( int i=0; i<ss.parameters.Count; i++ ) {
                 string filename = ss.parameters[ i ].image;
                 if( filename != "" ){
-                    if ( !chacheImage( gameId, filename ) ) {
+                    if ( !cacheImage( gameId, filename ) ) {
                         return null;
                     }
                 }
@@ -95,16 +95,16 @@ namespace ClientPresentations {
         /// An existing file is reused without checking its content, so each image is downloaded at
         /// most once per game folder.
         /// </summary>
-        public bool chacheImage( string gameId, string filename ) {
+        public bool cacheImage( string gameId, string filename ) {
             string url = baseurl + gameId + "/" + filename;
-            string chachedir = PathManager.GetChacheDir(gameId);
+            string cacheDir = PathManager.GetCacheDir(gameId);
             if (filename == null || filename == "") return false ;
-            if (chachedir == null) return false ;
+            if (cacheDir == null) return false ;
             // Rejects names that resolve outside the game's cache folder, such as ones with ..
             // segments.
-            if (!isInsideDir(chachedir, chachedir + "/" + filename)) return false ;
+            if (!isInsideDir(cacheDir, cacheDir + "/" + filename)) return false ;
 
-            if (File.Exists(chachedir + "/" + filename)) {
+            if (File.Exists(cacheDir + "/" + filename)) {
                 return true;
             }
 
@@ -113,7 +113,7 @@ namespace ClientPresentations {
             using (WebResponse res = req.GetResponse()) {
                 // The image is written to a .part file, emptied first, and takes its own name only
                 // once whole, so a download cut off midway leaves nothing that counts as cached.
-                using (FileStream fo = new FileStream(chachedir + "/" + filename + ".part", FileMode.Create, FileAccess.Write)) {
+                using (FileStream fo = new FileStream(cacheDir + "/" + filename + ".part", FileMode.Create, FileAccess.Write)) {
                     using (Stream st = res.GetResponseStream()) {
                         int bufferLength;
                         byte[] buffer = new byte[1024];
@@ -122,7 +122,7 @@ namespace ClientPresentations {
                             fo.Write(buffer, 0, bufferLength);
                         }
                         fo.Close();
-                        File.Move(chachedir + "/" + filename + ".part", chachedir + "/" + filename);
+                        File.Move(cacheDir + "/" + filename + ".part", cacheDir + "/" + filename);
                         return true;
                     }
                 }
@@ -189,19 +189,19 @@ namespace ClientPresentations {
             var padConfigAssign = Settings.Instance.getPadConfigAssign(gameId).Split(',');//config
             int serverData = (from param in padSystem.parameters select param).Count();//サーバ
             padConfig = new List<ConfigData>();
-            bool needOverwie = false;
+            bool needOverwrite = false;
 
             //保存してあるバージョンとサーババージョンが違った時とか
             if( padConfigAssign.Length < serverData + PARAM_DATA_START_INDEX ){
-                needOverwie = true;
+                needOverwrite = true;
 
             }else if( !padConfigAssign[PARAM_SYSTEM_VERSION_INDEX].Equals( padSystem.version ) ){
-                needOverwie = true;
+                needOverwrite = true;
 
             }
             for( int i=0; i<serverData; i++ ){
                 // When the saved list is kept, value i sits one slot after the version.
-                string fromConfig = needOverwie ? padSystem.parameters[i].input : padConfigAssign[PARAM_DATA_START_INDEX + i];
+                string fromConfig = needOverwrite ? padSystem.parameters[i].input : padConfigAssign[PARAM_DATA_START_INDEX + i];
                 int padSet = 0;
                 int padDefault = 0;
                 // A non-numeric server default becomes 0. A non-numeric saved value falls back to
@@ -287,7 +287,7 @@ namespace ClientPresentations {
             if (filename == "") {
                 return null;
             }
-            return new BitmapImage(new Uri(PathManager.GetChacheDir(gameId) + "/" + filename));
+            return new BitmapImage(new Uri(PathManager.GetCacheDir(gameId) + "/" + filename));
         }
 
         public int getSystemValue( SYSTEM_VALUE value ) {

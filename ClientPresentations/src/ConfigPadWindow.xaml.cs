@@ -160,10 +160,10 @@ namespace ClientPresentations {
         /// Set after each assignment so the held button cannot also assign the next row. It is
         /// cleared only when an input of 0 arrives.
         /// </summary>
-        static private bool requestNutralInput = false;
+        static private bool requestNeutralInput = false;
         static public void NotifyInputPad( int input ) {
             if (input == 0) {
-                requestNutralInput = false;
+                requestNeutralInput = false;
                 return;
             }
 
@@ -172,7 +172,7 @@ namespace ClientPresentations {
                 return;
             }
 
-            if( requestNutralInput ){
+            if( requestNeutralInput ){
                 return;
             }
 
@@ -186,7 +186,7 @@ namespace ClientPresentations {
         /// Example: with 24 rows, row 23 + 1 = 24 falls outside and ends the pass.
         /// </summary>
         public void SetSettings() {
-            requestNutralInput = true;
+            requestNeutralInput = true;
             //割り当てを確定した時に次を割り当てにするかを表現する
             switch( state ){
             case STATE.STATE_SELECT_ALL_CONFIG:

@@ -37,16 +37,16 @@ namespace ClientPresentations
         /// Returns null for a null or empty name. Otherwise it creates the per-name folder under
         /// chache if needed and returns it.
         /// </summary>
-        static public string GetChacheDir(string name)
+        static public string GetCacheDir(string name)
         {
             if (name == null || name == "") return null;
-            string chachedir = GetWorkDirPath() + @"\chache\" + name;
+            string cacheDir = GetWorkDirPath() + @"\chache\" + name;
 
-            if (Directory.Exists(chachedir) == false)
+            if (Directory.Exists(cacheDir) == false)
             {
-                Directory.CreateDirectory(chachedir);
+                Directory.CreateDirectory(cacheDir);
             }
-            return chachedir;
+            return cacheDir;
         }
 
         static public string GetWorkDirPath()
