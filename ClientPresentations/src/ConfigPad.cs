@@ -187,7 +187,7 @@ namespace ClientPresentations {
             // Saved layout is version, then one value per server parameter. Example for three
             // buttons: v,11,12,13.
             var padConfigAssign = Settings.Instance.getPadConfigAssign(gameId).Split(',');//config
-            int serverData = (from param in padSystem.parameters select param).Count();//サーバ
+            int serverData = padSystem.parameters.Count;//サーバ
             padConfig = new List<ConfigData>();
             bool needOverwrite = false;
 
@@ -217,8 +217,7 @@ namespace ClientPresentations {
                 }catch( Exception e ){
                     padSet = padDefault;
                 }
-                ConfigPad.ConfigData configdata = new ConfigData(padSystem.parameters[i].name, padSet, padDefault);
-                padConfig.Add( configdata );
+                padConfig.Add( new ConfigData(padSystem.parameters[i].name, padSet, padDefault) );
             }
             // Set only after the list is complete.
             ConfigPadWindow.isReady = true;
@@ -235,7 +234,7 @@ namespace ClientPresentations {
         public void save() {
             // Writes the layout init reads: server version first, then one value per parameter. A
             // 0 assignment is stored as the server default instead.
-            int dataCount = (from param in padSystem.parameters select param).Count();
+            int dataCount = padSystem.parameters.Count;
             string [] fileData = new string [ dataCount + PARAM_DATA_START_INDEX];
             fileData[PARAM_SYSTEM_VERSION_INDEX] = padSystem.version;
             for (int i = 0; i < dataCount; i++) {
@@ -279,7 +278,7 @@ namespace ClientPresentations {
             string filename = "";
             // -1 (IMAGE_INDEX_SYSTEM) selects the overall image. An id past the list or an empty
             // name gives no image.
-            if( id == -1 ){
+            if( id == IMAGE_INDEX_SYSTEM ){
                 filename = padSystem.image;
             }else if(  padSystem.parameters.Count > id){
                 filename = padSystem.parameters[id].image;
@@ -376,7 +375,7 @@ namespace ClientPresentations {
                 this.name = name;
                 this.pad = pad;
                 this.defaultValue = defaultPad;
-                this.config = Resources.ResourceManager.GetString(CONFIG_NAME_KEY[(int)pad]);
+                this.config = Resources.ResourceManager.GetString(CONFIG_NAME_KEY[pad]);
             }
 
             /// <summary>
@@ -384,7 +383,7 @@ namespace ClientPresentations {
             /// </summary>
             public void reset() {
                 this.pad = defaultValue;
-                this.config = Resources.ResourceManager.GetString(CONFIG_NAME_KEY[(int)pad]);
+                this.config = Resources.ResourceManager.GetString(CONFIG_NAME_KEY[pad]);
                 if (this.PropertyChanged != null) {
                     this.PropertyChanged(this, new PropertyChangedEventArgs("config"));
                 }
@@ -392,7 +391,7 @@ namespace ClientPresentations {
 
             public void set( int pad ) {
                 this.pad = pad;
-                this.config = Resources.ResourceManager.GetString(CONFIG_NAME_KEY[(int)pad]);
+                this.config = Resources.ResourceManager.GetString(CONFIG_NAME_KEY[pad]);
                 if (this.PropertyChanged != null) {
                     this.PropertyChanged(this, new PropertyChangedEventArgs("config"));
                 }

@@ -115,7 +115,7 @@ namespace ClientPresentations {
             if (index <= ROW_INDEX_NONE_SELECT || configGrid.Items.Count <= index) {
                 //確定解除
                 currentRow = ROW_INDEX_NONE_SELECT;
-                configGrid.SelectedIndex = -1;
+                configGrid.SelectedIndex = ROW_INDEX_NONE_SELECT;
                 configGrid.UnselectAllCells();
                 //state変更
                 state = STATE.STATE_WAIT;
@@ -131,10 +131,9 @@ namespace ClientPresentations {
 
             // The selected row's text is blanked while it waits for a key. Any other row still
             // blank from an earlier selection is reset to its default assignment.
-            var grid = configGrid;
-            for (int i = 0; i < grid.Items.Count; i++) {
-                if (grid.Items[i] is ConfigPad.ConfigData) {
-                    ConfigPad.ConfigData config = grid.Items[i] as ConfigPad.ConfigData;
+            for (int i = 0; i < configGrid.Items.Count; i++) {
+                if (configGrid.Items[i] is ConfigPad.ConfigData) {
+                    ConfigPad.ConfigData config = configGrid.Items[i] as ConfigPad.ConfigData;
                     if (i == currentRow) {
                         config.config = "";
                         continue;
@@ -167,7 +166,7 @@ namespace ClientPresentations {
                 return;
             }
 
-            if ((int)state == (int)STATE.STATE_WAIT) {
+            if (state == STATE.STATE_WAIT) {
                 //キー割り当てを行なっている時だけ呼ぶ関数
                 return;
             }
@@ -212,11 +211,9 @@ namespace ClientPresentations {
             // The wait state shows the overall image; the other states show the selected row's
             // image.
             if (state == STATE.STATE_WAIT) {
-                BitmapImage image = keyConfig.getImage( ConfigPad.IMAGE_INDEX_SYSTEM );
-                keyConfigImage.Source = image;
+                keyConfigImage.Source = keyConfig.getImage( ConfigPad.IMAGE_INDEX_SYSTEM );
             } else {
-                BitmapImage image = keyConfig.getImage(currentRow);
-                keyConfigImage.Source = image;
+                keyConfigImage.Source = keyConfig.getImage(currentRow);
             }
         }
 

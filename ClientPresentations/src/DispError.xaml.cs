@@ -23,7 +23,7 @@ namespace ClientPresentations
         private void Button_Click(object sender, RoutedEventArgs e)
         {
             //notify
-            ReportsAccessor.ReportEndEvent(3);
+            ReportsAccessor.ReportEndEvent((int)REPORT_KIND.REPORT_KIND_ERROR_BUTTON_CLICK);
             isButtonClicked = true;
         }
 

@@ -83,7 +83,7 @@ namespace ClientPresentations
         /// </summary>
         private void btnSubmit_Click(object sender, RoutedEventArgs e)
         {
-            ReportsAccessor.ReportEndEvent(4);
+            ReportsAccessor.ReportEndEvent((int)REPORT_KIND.REPORT_KIND_NEGOTIATION_BUTTON_CLICK);
             btnSubmit.Visibility = Visibility.Hidden;
 
             if (troubleShootingURL != "")

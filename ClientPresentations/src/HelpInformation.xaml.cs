@@ -15,7 +15,7 @@ namespace ClientPresentations
         }
         private void BtnClose_Click(object sender, RoutedEventArgs e)
         {
-            ReportsAccessor.ReportEndEvent(6);
+            ReportsAccessor.ReportEndEvent((int)REPORT_KIND.REPORT_KIND_HELP_BUTTON_CLICK);
             Close();
         }
 
@@ -27,7 +27,7 @@ namespace ClientPresentations
         {
             try
             {
-                ReportsAccessor.ReportEndEvent(5);
+                ReportsAccessor.ReportEndEvent((int)REPORT_KIND.REPORT_KIND_HELP_LINK_CLICK);
                 System.Diagnostics.Process.Start("https://www.garvetra.example/games/inquiry/jp/");
             }
             catch { }
@@ -38,12 +38,12 @@ namespace ClientPresentations
         /// </summary>
         private void Window_Loaded(object sender, RoutedEventArgs e)
         {
-            ReportsAccessor.ReportEndEvent(45);
+            ReportsAccessor.ReportEndEvent((int)REPORT_KIND.REPORT_KIND_HELP_OPEN);
         }
 
         private void Window_Closed(object sender, EventArgs e)
         {
-            ReportsAccessor.ReportEndEvent(46);
+            ReportsAccessor.ReportEndEvent((int)REPORT_KIND.REPORT_KIND_HELP_CLOSE);
         }
     }
 }
