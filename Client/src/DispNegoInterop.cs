@@ -65,22 +65,22 @@ public class DispNegoInterop : IDisposable
 		m_dispNego.SetStatus(statusText);
 	}
 
-	public unsafe void SetDetails(sbyte* strKey)
+	public unsafe void SetDetails(sbyte* strDetails)
 	{
-		String details = Marshal.PtrToStringAnsi((IntPtr)strKey);
+		String details = Marshal.PtrToStringAnsi((IntPtr)strDetails);
 		m_dispNego.SetDetails(details);
 	}
 
-	public unsafe void SetDebugDetails(sbyte* strKey)
+	public unsafe void SetDebugDetails(sbyte* strDebugDetails)
 	{
-		String debugDetails = Marshal.PtrToStringAnsi((IntPtr)strKey);
+		String debugDetails = Marshal.PtrToStringAnsi((IntPtr)strDebugDetails);
 		m_dispNego.SetDebugDetails(debugDetails);
 	}
 
 	public unsafe void SetTroubleShootingURL(sbyte* url)
 	{
-		String details = Marshal.PtrToStringAnsi((IntPtr)url);
-		m_dispNego.SetTroubleShootingURL(details);
+		String troubleShootingUrl = Marshal.PtrToStringAnsi((IntPtr)url);
+		m_dispNego.SetTroubleShootingURL(troubleShootingUrl);
 	}
 
 	public void StartSubmitWait()
@@ -90,6 +90,6 @@ public class DispNegoInterop : IDisposable
 
     public Boolean IsPushedSubmitButton()
     {
-		return m_dispNego.IsPushedSubmitButton()?true:false;
+		return m_dispNego.IsPushedSubmitButton();
     }
  }

@@ -77,12 +77,10 @@ public class RenderGameInterop : IDisposable
 	{
 		if(m_game == null)
 		{
-			return -1;
+			return FAIL_CODE;
 		}
-		IntPtr pGetBack = new IntPtr();
-		IntPtr pRender = new IntPtr();
-		pRender = new IntPtr(pRenderFunc);
-		pGetBack = new IntPtr(pGetBackbufferFunc);
+		IntPtr pGetBack = new IntPtr(pGetBackbufferFunc);
+		IntPtr pRender = new IntPtr(pRenderFunc);
 		return m_game.SetRenderFunc(pGetBack, pRender);
 	}
 	public void SetFullscreenMode()
@@ -126,7 +124,7 @@ public class RenderGameInterop : IDisposable
 		{
 			return false;
 		}
-		return game.IsFullscreenMode()?true:false;
+		return game.IsFullscreenMode();
 	}
 	public void SetWindowPos(int x, int y)
 	{
@@ -172,7 +170,7 @@ public class RenderGameInterop : IDisposable
 		ClientPresentations.RenderGame game = m_game;
 		if(game == null)
 		{
-			return -1;
+			return FAIL_CODE;
 		}
 		return game.GetViewQuality();
 	}
@@ -182,7 +180,7 @@ public class RenderGameInterop : IDisposable
 		ClientPresentations.RenderGame game = m_game;
 		if(game == null)
 		{
-			return -1;
+			return FAIL_CODE;
 		}
 		return game.GetViewScale();
 	}
@@ -192,7 +190,7 @@ public class RenderGameInterop : IDisposable
 		ClientPresentations.RenderGame game = m_game;
 		if(game == null)
 		{
-			return -1;
+			return FAIL_CODE;
 		}
 		return game.GetSoundQuality();
 	}
@@ -202,7 +200,7 @@ public class RenderGameInterop : IDisposable
 		ClientPresentations.RenderGame game = m_game;
 		if(game == null)
 		{
-			return -1;
+			return FAIL_CODE;
 		}
 		return game.GetSoundVolume();
 	}
@@ -214,7 +212,7 @@ public class RenderGameInterop : IDisposable
 		{
 			return false;
 		}
-		return game.IsMenuVisible()?true:false;
+		return game.IsMenuVisible();
 	}
 
 	public void MenuOverlayStart()
@@ -350,7 +348,7 @@ public class RenderGameInterop : IDisposable
 		{
 			return false;
 		}
-		return game.IsPushedErrorViewOK()?true:false;
+		return game.IsPushedErrorViewOK();
 	}
 	public Boolean IsPushedConnectionDownViewOK()
 	{
@@ -359,7 +357,7 @@ public class RenderGameInterop : IDisposable
 		{
 			return false;
 		}
-		return game.IsPushedConnectionDownViewOK()?true:false;
+		return game.IsPushedConnectionDownViewOK();
 	}
 
 	public Boolean IsHelpOpen()
@@ -369,7 +367,7 @@ public class RenderGameInterop : IDisposable
 		{
 			return false;
 		}
-		return game.IsHelpOpen()?true:false;
+		return game.IsHelpOpen();
 	}
 	public void GamePadOn()
 	{
@@ -396,6 +394,6 @@ public class RenderGameInterop : IDisposable
 		{
 			return false;
 		}
-		return game.IsPadConfigOpen()?true:false;
+		return game.IsPadConfigOpen();
 	}
 }
