@@ -30,20 +30,20 @@ namespace Client.Tests
         {
             void* render = null, negotiation = null, text = null;
 
-            Module1.AllocRenderInteropHandle((gb*)&render);
-            Module1.AllocNegoInteropHandle((jh*)&negotiation);
-            Module1.AllocStringHandle((jj*)&text);
+            Module1.AllocRenderInteropHandle((RenderInteropHandle*)&render);
+            Module1.AllocNegoInteropHandle((NegoInteropHandle*)&negotiation);
+            Module1.AllocStringHandle((StringHandle*)&text);
             // Mono has no WPF, so the render and negotiation targets, which hold WPF views, cannot
             // be loaded here; their handles are only made and freed. The string handle works the same way.
             Assert.True(render != null && negotiation != null);
-            Assert.Null(Module1.GetStringHandle((jj*)&text));
+            Assert.Null(Module1.GetStringHandle((StringHandle*)&text));
 
-            Module1.SetStringHandle((jj*)&text, "stage");
-            Assert.Equal("stage", Module1.GetStringHandle((jj*)&text));
+            Module1.SetStringHandle((StringHandle*)&text, "stage");
+            Assert.Equal("stage", Module1.GetStringHandle((StringHandle*)&text));
 
-            Module1.FreeRenderInteropHandle((gb*)&render);
-            Module1.FreeNegoInteropHandle((jh*)&negotiation);
-            Module1.FreeStringHandle((jj*)&text);
+            Module1.FreeRenderInteropHandle((RenderInteropHandle*)&render);
+            Module1.FreeNegoInteropHandle((NegoInteropHandle*)&negotiation);
+            Module1.FreeStringHandle((StringHandle*)&text);
             Assert.True(render == null && negotiation == null && text == null);
         }
 

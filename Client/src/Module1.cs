@@ -10,16 +10,16 @@ internal partial class Module1
 {
     #region  フィールド宣言
     [FixedAddressValueType]
-    internal static b.Progress.State vtablesState;
+    internal static CrtImplementationDetails.Progress.State vtablesState;
 
     [FixedAddressValueType]
     internal static bool enteredFlag;
 
     [FixedAddressValueType]
-    internal static b.Progress.State nativeState;
+    internal static CrtImplementationDetails.Progress.State nativeState;
 
     [FixedAddressValueType]
-    internal static b.Progress.State perProcessState;
+    internal static CrtImplementationDetails.Progress.State perProcessState;
 
     [FixedAddressValueType]
     internal static int unloadStarted;
@@ -28,7 +28,7 @@ internal partial class Module1
     internal static int registeredForUnload;
 
     [FixedAddressValueType]
-    internal static b.Progress.State perAppDomainState;
+    internal static CrtImplementationDetails.Progress.State perAppDomainState;
 
     [FixedAddressValueType]
     internal static ulong __exit_list_size_app_domain;
@@ -296,7 +296,7 @@ internal partial class Module1
     internal static extern unsafe double GetConnectorElapsedTime(GameServerConnector* p0);
 
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
-    internal static extern unsafe scope.ErrorCode* CreateAppStatsReporter(scope.ErrorCode* p0, IAppStatsReporter** p1, std.az* p2, AppStatsReporterOptions* p3);
+    internal static extern unsafe scope.ErrorCode* CreateAppStatsReporter(scope.ErrorCode* p0, IAppStatsReporter** p1, std.basic_string* p2, AppStatsReporterOptions* p3);
 
     [DllImport("user32.dll", SetLastError = true, CallingConvention = CallingConvention.Cdecl), MethodImpl(MethodImplOptions.Unmanaged), SuppressUnmanagedCodeSecurity]
     internal static extern unsafe int GetWindowRect(HWND__* p0, tagRECT* p1);
@@ -381,7 +381,7 @@ internal partial class Module1
     internal static extern unsafe void DestroyStatsReporterOptions(AppStatsReporterOptions* p0);
 
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
-    internal static extern unsafe void SetStatsReporterOption(AppStatsReporterOptions* p0, std.az* p1, std.az* p2);
+    internal static extern unsafe void SetStatsReporterOption(AppStatsReporterOptions* p0, std.basic_string* p1, std.basic_string* p2);
 
     [DllImport("user32.dll", SetLastError = true, CallingConvention = CallingConvention.Cdecl), MethodImpl(MethodImplOptions.Unmanaged), SuppressUnmanagedCodeSecurity]
     internal static extern unsafe int GetMonitorInfoW(HMONITOR__* p0, tagMONITORINFO* p1);
@@ -420,7 +420,7 @@ internal partial class Module1
     internal static extern unsafe int SetWindowTitle(HWND__* p0, sbyte* p1);
 
     [DllImport("__Internal", SetLastError = true, CallingConvention = CallingConvention.Cdecl), MethodImpl(MethodImplOptions.Unmanaged), SuppressUnmanagedCodeSecurity]
-    internal static extern unsafe scope.ErrorCode* CreateErrorWithMessage(scope.ErrorCode* p0, std.az* p1, std.az* p2);
+    internal static extern unsafe scope.ErrorCode* CreateErrorWithMessage(scope.ErrorCode* p0, std.basic_string* p1, std.basic_string* p2);
 
     [DllImport("__Internal", SetLastError = true, CallingConvention = CallingConvention.Cdecl), MethodImpl(MethodImplOptions.Unmanaged), SuppressUnmanagedCodeSecurity]
     internal static extern unsafe scope.WebServiceAccessor* ConstructWebServiceAccessor(scope.WebServiceAccessor* p0);
@@ -438,7 +438,7 @@ internal partial class Module1
     internal static extern unsafe scope.ErrorCode* MakeFailureCode(scope.ErrorCode* p0);
 
     [DllImport("__Internal", SetLastError = true, CallingConvention = CallingConvention.Cdecl), MethodImpl(MethodImplOptions.Unmanaged), SuppressUnmanagedCodeSecurity]
-    internal static extern unsafe std.az* CombineStrings(std.az* p0, std.az* p1, std.az* p2, [MarshalAs(UnmanagedType.U1)] bool p3);
+    internal static extern unsafe std.basic_string* CombineStrings(std.basic_string* p0, std.basic_string* p1, std.basic_string* p2, [MarshalAs(UnmanagedType.U1)] bool p3);
 
     [DllImport("user32.dll", SetLastError = true, CallingConvention = CallingConvention.Cdecl), MethodImpl(MethodImplOptions.Unmanaged), SuppressUnmanagedCodeSecurity]
     internal static extern unsafe int MoveWindow(HWND__* p0, int p1, int p2, int p3, int p4, int p5);
@@ -583,7 +583,7 @@ internal partial class Module1
     internal static extern unsafe scope.ErrorCode* MakeDefaultErrorCode(scope.ErrorCode* p0);
 
     [DllImport("__Internal", SetLastError = true, CallingConvention = CallingConvention.Cdecl), MethodImpl(MethodImplOptions.Unmanaged), SuppressUnmanagedCodeSecurity]
-    internal static extern unsafe scope.ErrorCode* CreateErrorWithDetails(scope.ErrorCode* p0, std.az* p1, std.az* p2, std.az* p3, std.az* p4);
+    internal static extern unsafe scope.ErrorCode* CreateErrorWithDetails(scope.ErrorCode* p0, std.basic_string* p1, std.basic_string* p2, std.basic_string* p3, std.basic_string* p4);
 
     [DllImport("__Internal", SetLastError = true, CallingConvention = CallingConvention.Cdecl), MethodImpl(MethodImplOptions.Unmanaged), SuppressUnmanagedCodeSecurity]
     internal static extern unsafe int ShowMessageBox(HWND__* p0, sbyte* p1, sbyte* p2, uint p3);
@@ -657,7 +657,7 @@ internal partial class Module1
     internal static extern unsafe bool GetErrorReasonFromResult(NegotiationHelper.ErrorReason* p0, scope.NegotiationResult p1);
 
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
-    internal static extern unsafe std.az* GetErrorReasonText(std.az* p0, NegotiationHelper.ErrorReason p1);
+    internal static extern unsafe std.basic_string* GetErrorReasonText(std.basic_string* p0, NegotiationHelper.ErrorReason p1);
 
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
     [return: MarshalAs(UnmanagedType.U1)]
@@ -791,7 +791,7 @@ internal partial class Module1
 
     internal static unsafe void RegisterExitHandler()
     {
-        _atexit_m(&akf);
+        _atexit_m(&ExitHandler);
     }
 
     internal static unsafe scope.ErrorCode* InitializeAppWindow(
@@ -869,14 +869,14 @@ internal partial class Module1
         return *(int*)t == rhs;
     }
 
-    internal static unsafe std.az* AssignString(std.az* t, std.az* _Right)
+    internal static unsafe std.basic_string* AssignString(std.basic_string* t, std.basic_string* _Right)
     {
-        return alb(t, _Right);
+        return AssignStringNative(t, _Right);
     }
 
     internal static unsafe void funcRender()
     {
-        asz(wn);
+        RenderGameWindow(gameWindow);
     }
 
     internal static unsafe scope.ErrorCode* InitializeGameWindow(GameWindow* t, scope.ErrorCode* x)
@@ -892,7 +892,7 @@ internal partial class Module1
 
     [DebuggerStepThrough]
     [SecuritySafeCritical]
-    internal static unsafe gb* AllocRenderInteropHandle(gb* t)
+    internal static unsafe RenderInteropHandle* AllocRenderInteropHandle(RenderInteropHandle* t)
     {
         // The handle is created with no target, so a Get or Read made before SetRenderInterop
         // returns null. The handle's address is kept in the first field of t.
@@ -903,7 +903,7 @@ internal partial class Module1
 
     [SecurityCritical]
     [DebuggerStepThrough]
-    internal static unsafe void FreeRenderInteropHandle(gb* t)
+    internal static unsafe void FreeRenderInteropHandle(RenderInteropHandle* t)
     {
         // Freeing requires a handle made by AllocRenderInteropHandle. Afterwards the slot is set
         // to null, so it no longer holds the freed handle's address.
@@ -915,7 +915,7 @@ internal partial class Module1
 
     [SecurityCritical]
     [DebuggerStepThrough]
-    internal static unsafe gb* SetRenderInterop(gb* x, RenderGameInterop t)
+    internal static unsafe RenderInteropHandle* SetRenderInterop(RenderInteropHandle* x, RenderGameInterop t)
     {
         nint typePtr = (nint)(*(void**)(x));
         System.Runtime.InteropServices.GCHandle handle = (System.Runtime.InteropServices.GCHandle)typePtr;
@@ -926,7 +926,7 @@ internal partial class Module1
     }
 
     [SecuritySafeCritical]
-    internal static unsafe RenderGameInterop GetRenderInterop(gb* t)
+    internal static unsafe RenderGameInterop GetRenderInterop(RenderInteropHandle* t)
     {
         // The stored target is cast back to RenderGameInterop. A null target gives null. A target
         // of any other type would throw InvalidCastException.
@@ -936,7 +936,7 @@ internal partial class Module1
     }
 
     [SecuritySafeCritical]
-    internal static unsafe RenderGameInterop ReadRenderInterop(gb* t)
+    internal static unsafe RenderGameInterop ReadRenderInterop(RenderInteropHandle* t)
     {
         // This reads the same as GetRenderInterop and returns the current target of the same
         // handle.
@@ -947,10 +947,10 @@ internal partial class Module1
 
     internal static unsafe void Destroy(std.gc* t)
     {
-        ark(t);
+        DestroyNative(t);
     }
 
-    internal static unsafe void Deallocate(std.bm* t, std.az* _Ptr, ulong __unnamed001)
+    internal static unsafe void Deallocate(std.bm* t, std.basic_string* _Ptr, ulong __unnamed001)
     {
         delete(_Ptr);
     }
@@ -962,12 +962,12 @@ internal partial class Module1
 
     internal static unsafe void Construct(std.gd* _Alval, AppReportInfo* _Pdest, AppReportInfo* _Src)
     {
-        asl(_Alval, _Pdest, _Src);
+        ConstructNative(_Alval, _Pdest, _Src);
     }
 
     internal static unsafe void Destroy(std.tr1.go* t)
     {
-        atd((std.tr1.gp*)t);
+        DestroyNative((std.tr1.gp*)t);
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
@@ -990,12 +990,12 @@ internal partial class Module1
 
     internal static unsafe void Destroy(std.gv* t)
     {
-        aut((std.gw*)t);
+        DestroyNative((std.gw*)t);
     }
 
     internal static unsafe std.gt* IteratorIncrement(std.gt* t)
     {
-        avk((std.hd*)t);
+        IteratorIncrementNative((std.hd*)t);
         return t;
     }
 
@@ -1038,9 +1038,9 @@ internal partial class Module1
     {
         // The three setup calls run in this order, and the error code is set to success
         // afterwards. No failure from them is passed on to the caller.
-        axh(t);
-        axg(t, hWnd, mng);
-        axi(t, eventMng);
+        SetupJoystickManager(t);
+        SetupJoystickDevices(t, hWnd, mng);
+        SetupJoystickEvents(t, eventMng);
         *(int*)x = 0;
         return x;
     }
@@ -1058,12 +1058,12 @@ internal partial class Module1
 
     internal static unsafe void Destroy(ClientEnvironmentInfo* t)
     {
-        azn((std.bg*)t);
+        DestroyNative((std.bg*)t);
     }
 
     internal static unsafe void Destroy(std.bc* t)
     {
-        ayo((std.bd*)t);
+        DestroyNative((std.bd*)t);
     }
 
     internal static unsafe void Destroy(AppWindowConfig* t)
@@ -1073,22 +1073,22 @@ internal partial class Module1
 
     internal static unsafe void Destroy(std.tr1.hq* t)
     {
-        azq((std.hs*)t);
+        DestroyNative((std.hs*)t);
     }
 
     internal static unsafe void Destroy(std.tr1.hr* t)
     {
-        azt((std.hv*)t);
+        DestroyNative((std.hv*)t);
     }
 
     internal static unsafe void Destroy(std.tr1.ht* t)
     {
-        bae((std.tr1.ia*)t);
+        DestroyNative((std.tr1.ia*)t);
     }
 
     internal static unsafe void Destroy(std.tr1.hu* t)
     {
-        baf((std.tr1.ib*)t);
+        DestroyNative((std.tr1.ib*)t);
     }
 
     internal static unsafe void DeleteStoredPointer(std.bx* t)
@@ -1133,12 +1133,12 @@ internal partial class Module1
 
     internal static unsafe void InsertRange(std.bq* t, std.ay _Where, std.ay _First, std.ay _Last)
     {
-        // The tag value is only there to pick the overload of bcv that takes a forward-iterator
+        // The tag value is only there to pick the overload of InsertRangeNative that takes a forward-iterator
         // tag. Its contents are never used.
         std.forward_iterator_tag x;
         std.bidirectional_iterator_tag y;
         x = y;
-        bcv(t, _Where, _First, _Last, x);
+        InsertRangeNative(t, _Where, _First, _Last, x);
     }
 
     internal static unsafe void Construct(std.bp* _Alval, std.cn* _Pdest, std.cn* _Src)
@@ -1153,7 +1153,7 @@ internal partial class Module1
             // A null destination skips the copy, yet the call still counts as completed.
             if (_Pdest != null)
             {
-                bdy((std.co*)_Pdest, (std.co*)_Src);
+                CopyConstructNative((std.co*)_Pdest, (std.co*)_Src);
             }
             completed = true;
         }
@@ -1214,7 +1214,7 @@ internal partial class Module1
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static unsafe bool LessThan(std.gu* t, int* _Left, int* _Right)
+    internal static unsafe bool LessThan(std.less* t, int* _Left, int* _Right)
     {
         return *_Left < *_Right;
     }
@@ -1226,21 +1226,21 @@ internal partial class Module1
 
     internal static unsafe std.gt* IteratorDecrement(std.gt* t)
     {
-        bes((std.hd*)t);
+        IteratorDecrementNative((std.hd*)t);
         return t;
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
     internal static bool IsReportsLoaded()
     {
-        return agr;
+        return reportsLoaded;
     }
 
     internal static void LoadReports()
     {
-        // The result of Load is kept in agr, and IsReportsLoaded returns it. The flag is only
+        // The result of Load is kept in reportsLoaded, and IsReportsLoaded returns it. The flag is only
         // refreshed when LoadReports runs.
-        agr = ClientPresentations.Reports.Load();
+        reportsLoaded = ClientPresentations.Reports.Load();
     }
 
     internal static void SaveReports()
@@ -1377,7 +1377,7 @@ internal partial class Module1
 
     [SecuritySafeCritical]
     [DebuggerStepThrough]
-    internal static unsafe jh* AllocNegoInteropHandle(jh* t)
+    internal static unsafe NegoInteropHandle* AllocNegoInteropHandle(NegoInteropHandle* t)
     {
         // This is the same handle scheme as the render interop. The handle starts with no target,
         // and its address is kept in the first field of t.
@@ -1388,7 +1388,7 @@ internal partial class Module1
 
     [DebuggerStepThrough]
     [SecurityCritical]
-    internal static unsafe void FreeNegoInteropHandle(jh* t)
+    internal static unsafe void FreeNegoInteropHandle(NegoInteropHandle* t)
     {
         // Freeing requires a handle from AllocNegoInteropHandle. The slot is set to null
         // afterwards.
@@ -1400,7 +1400,7 @@ internal partial class Module1
 
     [DebuggerStepThrough]
     [SecurityCritical]
-    internal static unsafe jh* SetNegoInterop(jh* x, DispNegoInterop t)
+    internal static unsafe NegoInteropHandle* SetNegoInterop(NegoInteropHandle* x, DispNegoInterop t)
     {
         nint typePtr = (nint)(*(void**)(x));
         System.Runtime.InteropServices.GCHandle handle = (System.Runtime.InteropServices.GCHandle)typePtr;
@@ -1410,7 +1410,7 @@ internal partial class Module1
     }
 
     [SecuritySafeCritical]
-    internal static unsafe DispNegoInterop GetNegoInterop(jh* t)
+    internal static unsafe DispNegoInterop GetNegoInterop(NegoInteropHandle* t)
     {
         nint typePtr = (nint)(*(void**)(t));
         System.Runtime.InteropServices.GCHandle handle = (System.Runtime.InteropServices.GCHandle)typePtr;
@@ -1418,7 +1418,7 @@ internal partial class Module1
     }
 
     [SecuritySafeCritical]
-    internal static unsafe DispNegoInterop ReadNegoInterop(jh* t)
+    internal static unsafe DispNegoInterop ReadNegoInterop(NegoInteropHandle* t)
     {
         // This returns the same result as GetNegoInterop.
         nint typePtr = (nint)(*(void**)(t));
@@ -1482,24 +1482,24 @@ internal partial class Module1
 
     internal static void ThrowNestedModuleLoadException(System.Exception innerException, System.Exception nestedException)
     {
-        throw new b.ModuleLoadExceptionHandlerException(
+        throw new CrtImplementationDetails.ModuleLoadExceptionHandlerException(
             "A nested exception occurred after the primary exception that caused the C++ module to fail to load.\n",
             innerException, nestedException);
     }
 
     internal static void ThrowModuleLoadException(string errorMessage)
     {
-        throw new b.ModuleLoadException(errorMessage);
+        throw new CrtImplementationDetails.ModuleLoadException(errorMessage);
     }
 
     internal static void ThrowModuleLoadException(string errorMessage, System.Exception innerException)
     {
-        throw new b.ModuleLoadException(errorMessage, innerException);
+        throw new CrtImplementationDetails.ModuleLoadException(errorMessage, innerException);
     }
 
     internal static void RegisterModuleUninitializer(System.EventHandler handler)
     {
-        b.ModuleUninitializer._ModuleUninitializer.AddHandler(handler);
+        CrtImplementationDetails.ModuleUninitializer._ModuleUninitializer.AddHandler(handler);
     }
 
     [SecuritySafeCritical]
@@ -1515,16 +1515,16 @@ internal partial class Module1
     internal static bool IsInitializationNeeded()
     {
         int temp;
-        // Initialization is needed when bhs() holds and aje is not set yet, or when bht() holds,
-        // ajh is clear and the native startup state is still 0.
-        temp = (bhs() && !aje || bht() && !ajh && __native_startup_state == 0) ? 1 : 0;
+        // Initialization is needed when HasPerProcess() holds and perProcessInitialized is not set yet, or when HasNative() holds,
+        // nativeInitialized is clear and the native startup state is still 0.
+        temp = (HasPerProcess() && !perProcessInitialized || HasNative() && !nativeInitialized && __native_startup_state == 0) ? 1 : 0;
         return temp != 0;
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
     internal static bool GetInitializationFlag()
     {
-        return ajg;
+        return initializationFlag;
     }
 
     internal static void ResetUnloadRegistration()
@@ -1563,17 +1563,17 @@ internal partial class Module1
     }
 
     [SecurityCritical]
-    internal static unsafe void InitializeDefaultDomain(b.LanguageSupport* t)
+    internal static unsafe void InitializeDefaultDomain(CrtImplementationDetails.LanguageSupport* t)
     {
-        SetStringHandle((jj*)t, "The C++ module failed to load while attempting to initialize the default appdomain.\n");
-        bhw();
+        SetStringHandle((StringHandle*)t, "The C++ module failed to load while attempting to initialize the default appdomain.\n");
+        InitializeDefaultDomainNative();
     }
 
     [SecurityCritical]
     [DebuggerStepThrough]
-    internal static unsafe void RegisterUnloadEvents(b.LanguageSupport* t)
+    internal static unsafe void RegisterUnloadEvents(CrtImplementationDetails.LanguageSupport* t)
     {
-        SetStringHandle((jj*)t, "The C++ module failed to load during registration for the unload events.\n");
+        SetStringHandle((StringHandle*)t, "The C++ module failed to load during registration for the unload events.\n");
         RegisterModuleUninitializer(new System.EventHandler(OnDomainUnload));
     }
 
@@ -1586,20 +1586,20 @@ internal partial class Module1
     [SecurityCritical]
     internal static unsafe int UninitializeDefaultDomain(void* cookie)
     {
-        // The exit callbacks run before the C runtime is shut down. _cexit runs only if ajl was
+        // The exit callbacks run before the C runtime is shut down. _cexit runs only if nativeRuntimeStarted was
         // set, and the startup state then returns to uninitialized.
         _exit_callback();
 
-        // Clearing aje and ajh allows IsInitializationNeeded to report true again later.
-        aje = false;
-        if (ajl)
+        // Clearing perProcessInitialized and nativeInitialized allows IsInitializationNeeded to report true again later.
+        perProcessInitialized = false;
+        if (nativeRuntimeStarted)
         {
             _cexit();
             __native_startup_state = __enative_startup_state.__uninitialized;
-            ajl = false;
+            nativeRuntimeStarted = false;
         }
 
-        ajh = false;
+        nativeInitialized = false;
         return 0;
     }
 
@@ -1613,13 +1613,13 @@ internal partial class Module1
         if (registeredForUnload != 0 && System.Threading.Interlocked.Exchange(ref unloadStarted, 1) == 0)
         {
             bool temp0;
-            // The decrement happens before the callbacks run. bin runs only when the count reaches
+            // The decrement happens before the callbacks run. UninitializeDefaultDomainNative runs only when the count reaches
             // 0, after the callbacks have finished.
-            temp0 = System.Threading.Interlocked.Decrement(ref aji) == 0;
+            temp0 = System.Threading.Interlocked.Decrement(ref initializedDomainCount) == 0;
             RunAppExitCallbacks();
             if (temp0)
             {
-                bin();
+                UninitializeDefaultDomainNative();
             }
         }
     }
@@ -1627,18 +1627,18 @@ internal partial class Module1
     [ReliabilityContract(Consistency.WillNotCorruptState, Cer.Success)]
     [SecurityCritical]
     [DebuggerStepThrough]
-    internal static unsafe void Cleanup(b.LanguageSupport* t, System.Exception innerException)
+    internal static unsafe void Cleanup(CrtImplementationDetails.LanguageSupport* t, System.Exception innerException)
     {
         // This undoes the increment made in InitializeLanguageSupport. Any exception raised here
         // is wrapped together with the original failure, so neither is lost.
         try
         {
             bool temp;
-            temp = System.Threading.Interlocked.Decrement(ref aji) == 0;
+            temp = System.Threading.Interlocked.Decrement(ref initializedDomainCount) == 0;
             RunAppExitCallbacks();
             if (temp)
             {
-                bin();
+                UninitializeDefaultDomainNative();
             }
         }
         catch (System.Exception Ex)
@@ -1652,22 +1652,22 @@ internal partial class Module1
     }
 
     [SecurityCritical]
-    internal static unsafe b.LanguageSupport* ConstructLanguageSupport(b.LanguageSupport* t)
+    internal static unsafe CrtImplementationDetails.LanguageSupport* ConstructLanguageSupport(CrtImplementationDetails.LanguageSupport* t)
     {
-        AllocStringHandle((jj*)t);
+        AllocStringHandle((StringHandle*)t);
         return t;
     }
 
     [SecurityCritical]
-    internal static unsafe void DestroyLanguageSupport(b.LanguageSupport* t)
+    internal static unsafe void DestroyLanguageSupport(CrtImplementationDetails.LanguageSupport* t)
     {
-        FreeStringHandle((jj*)t);
+        FreeStringHandle((StringHandle*)t);
     }
 
     [SecurityCritical]
     [ReliabilityContract(Consistency.WillNotCorruptState, Cer.Success)]
     [DebuggerStepThrough]
-    internal static unsafe void InitializeLanguageSupport(b.LanguageSupport* t)
+    internal static unsafe void InitializeLanguageSupport(CrtImplementationDetails.LanguageSupport* t)
     {
         bool temp = false;
         System.Runtime.CompilerServices.RuntimeHelpers.PrepareConstrainedRegions();
@@ -1675,7 +1675,7 @@ internal partial class Module1
         {
             // The message is stored first, so that a failure reports the text of the stage that
             // was reached.
-            SetStringHandle((jj*)t, "The C++ module failed to load.\n");
+            SetStringHandle((StringHandle*)t, "The C++ module failed to load.\n");
             System.Runtime.CompilerServices.RuntimeHelpers.PrepareConstrainedRegions();
             try
             {
@@ -1685,10 +1685,10 @@ internal partial class Module1
                 // The increment sits in the finally of a constrained region, so the count and the
                 // temp flag are updated together. Cleanup uses temp to undo the increment only
                 // when it actually happened.
-                System.Threading.Interlocked.Increment(ref aji);
+                System.Threading.Interlocked.Increment(ref initializedDomainCount);
                 temp = true;
             }
-            bik(t);
+            InitializeLanguageSupportNative(t);
         }
         catch (System.Exception Ex)
         {
@@ -1698,7 +1698,7 @@ internal partial class Module1
             }
             // The stored message may have been replaced by the stage that was running when the
             // failure came. The exception carries that latest text.
-            ThrowModuleLoadException(GetStringHandle((jj*)t), Ex);
+            ThrowModuleLoadException(GetStringHandle((StringHandle*)t), Ex);
         }
         catch
         {
@@ -1706,13 +1706,13 @@ internal partial class Module1
             {
                 Cleanup(t, null);
             }
-            ThrowModuleLoadException(GetStringHandle((jj*)t), null);
+            ThrowModuleLoadException(GetStringHandle((StringHandle*)t), null);
         }
     }
 
     [DebuggerStepThrough]
     [SecuritySafeCritical]
-    internal static unsafe jj* AllocStringHandle(jj* t)
+    internal static unsafe StringHandle* AllocStringHandle(StringHandle* t)
     {
         // The string handle starts with no target. Its address is kept in the first field of t.
         System.IntPtr handlePtr = (System.IntPtr)System.Runtime.InteropServices.GCHandle.Alloc(null);
@@ -1722,7 +1722,7 @@ internal partial class Module1
 
     [DebuggerStepThrough]
     [SecurityCritical]
-    internal static unsafe void FreeStringHandle(jj* t)
+    internal static unsafe void FreeStringHandle(StringHandle* t)
     {
         nint typePtr = (nint)(*(void**)(t));
         System.Runtime.InteropServices.GCHandle handle = (System.Runtime.InteropServices.GCHandle)typePtr;
@@ -1732,7 +1732,7 @@ internal partial class Module1
 
     [DebuggerStepThrough]
     [SecurityCritical]
-    internal static unsafe jj* SetStringHandle(jj* x, string t)
+    internal static unsafe StringHandle* SetStringHandle(StringHandle* x, string t)
     {
         nint typePtr = (nint)(*(void**)(x));
         System.Runtime.InteropServices.GCHandle handle = (System.Runtime.InteropServices.GCHandle)typePtr;
@@ -1742,7 +1742,7 @@ internal partial class Module1
     }
 
     [SecuritySafeCritical]
-    internal static unsafe String GetStringHandle(jj* t)
+    internal static unsafe String GetStringHandle(StringHandle* t)
     {
         nint typePtr = (nint)(*(void**)(t));
         System.Runtime.InteropServices.GCHandle handle = (System.Runtime.InteropServices.GCHandle)typePtr;
@@ -1767,7 +1767,7 @@ internal partial class Module1
     internal static unsafe void SetLockObject(object value)
     {
         lockHandle = null;
-        bja(value);
+        AllocLockHandle(value);
     }
 
     [DebuggerStepThrough]
@@ -1776,7 +1776,7 @@ internal partial class Module1
     internal static bool IsLockCreated()
     {
         int temp;
-        temp = bjb() == null ? 0 : 1;
+        temp = GetLockObject() == null ? 0 : 1;
         return temp != 0;
     }
 
@@ -1798,12 +1798,12 @@ internal partial class Module1
     [SecurityCritical]
     internal static void ReleaseLockReference()
     {
-        // Every call must pair with an earlier AddLockReference. bjc runs when the count drops to
+        // Every call must pair with an earlier AddLockReference. FreeLockHandle runs when the count drops to
         // exactly 0.
         lockRefCount--;
         if (lockRefCount == 0)
         {
-            bjc();
+            FreeLockHandle();
         }
     }
 
@@ -1811,14 +1811,14 @@ internal partial class Module1
     [DebuggerStepThrough]
     internal static void EnterLock()
     {
-        System.Threading.Monitor.Enter(bjb());
+        System.Threading.Monitor.Enter(GetLockObject());
     }
 
     [SecurityCritical]
     [DebuggerStepThrough]
     internal static void ExitLock()
     {
-        System.Threading.Monitor.Exit(bjb());
+        System.Threading.Monitor.Exit(GetLockObject());
     }
 
     [SecurityCritical]
@@ -1880,9 +1880,9 @@ internal partial class Module1
             // 256 bytes hold 32 eight-byte function-pointer slots, which matches the size of 32.
             // The begin pointer is stored encoded, and end equal to begin means the list is empty.
             System.IntPtr typePtr = System.Runtime.InteropServices.Marshal.AllocHGlobal(256);
-            ajt = (delegate*<void>*)EncodePointer(typePtr.ToPointer());
-            aju = ajt;
-            ajs = 32;
+            __onexitbegin_m = (delegate*<void>*)EncodePointer(typePtr.ToPointer());
+            __onexitend_m = __onexitbegin_m;
+            __exit_list_size = 32;
             temp = 1;
         }
         // This returns 1 only when the lock exists, and 0 otherwise, in which case nothing is
@@ -1911,7 +1911,7 @@ internal partial class Module1
     [DebuggerStepThrough]
     internal static System.ModuleHandle GetModuleHandle()
     {
-        return typeof(b.ThisModule).Module.ModuleHandle;
+        return typeof(CrtImplementationDetails.ThisModule).Module.ModuleHandle;
     }
 
     [SecurityCritical]

@@ -53,9 +53,9 @@ internal struct IJoystickDevice { }
 internal struct JoystickManager { }
 internal struct JoystickDeviceXInput { }
 internal struct XInputChecker { }
-internal struct gb { }
-internal struct jh { }
-internal struct jj { }
+internal struct RenderInteropHandle { }
+internal struct NegoInteropHandle { }
+internal struct StringHandle { }
 
 internal enum VideoRateControlLevel { }
 internal enum AudioRateControlLevel { }
@@ -130,7 +130,7 @@ namespace std
     internal struct ao { }
     internal struct ax { }
     internal struct ay { }
-    internal struct az { }
+    internal struct basic_string { }
     internal struct bc { }
     internal struct bd { }
     internal struct bg { }
@@ -150,7 +150,7 @@ namespace std
     internal struct gc { }
     internal struct gd { }
     internal struct gt { }
-    internal struct gu { }
+    internal struct less { }
     internal struct gv { }
     internal struct gw { }
     internal struct gy { }
@@ -202,7 +202,7 @@ namespace std.tr1
     internal struct ib { }
 }
 
-namespace b
+namespace CrtImplementationDetails
 {
     internal struct LanguageSupport { }
 
