@@ -91,7 +91,7 @@ namespace Client.Tests
         {
             // WM_CLOSE posts no quit (PostQuitMessage, a Windows call, is not reached) and gives 0.
             const uint WM_CLOSE = 0x0010;
-            Assert.Equal((AppWindowBase.WindowMessageResult)0,
+            Assert.Equal(AppWindowBase.WindowMessageResult.NotHandled,
                 Module1.HandleNegotiationWindowMessage(null, null, WM_CLOSE, 0, 0));
         }
     }

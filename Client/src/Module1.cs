@@ -824,7 +824,7 @@ internal partial class Module1
         AppWindowBase* t, HWND__* hWnd, uint msg, ulong wParam, long lParam
         )
     {
-        return (AppWindowBase.WindowMessageResult)0;
+        return AppWindowBase.WindowMessageResult.NotHandled;
     }
 
     internal static unsafe void ShowAppWindowMessage(AppWindowBase* t, sbyte* title, sbyte* message)
@@ -907,8 +907,8 @@ internal partial class Module1
     {
         // Freeing requires a handle made by AllocRenderInteropHandle. Afterwards the slot is set
         // to null, so it no longer holds the freed handle's address.
-        nint typePtr = (nint)(*(void**)(t));
-        System.Runtime.InteropServices.GCHandle handle = (System.Runtime.InteropServices.GCHandle)typePtr;
+        nint handlePtr = (nint)(*(void**)(t));
+        System.Runtime.InteropServices.GCHandle handle = (System.Runtime.InteropServices.GCHandle)handlePtr;
         handle.Free();
         *(void**)(t) = null;
     }
@@ -917,8 +917,8 @@ internal partial class Module1
     [DebuggerStepThrough]
     internal static unsafe RenderInteropHandle* SetRenderInterop(RenderInteropHandle* x, RenderGameInterop t)
     {
-        nint typePtr = (nint)(*(void**)(x));
-        System.Runtime.InteropServices.GCHandle handle = (System.Runtime.InteropServices.GCHandle)typePtr;
+        nint handlePtr = (nint)(*(void**)(x));
+        System.Runtime.InteropServices.GCHandle handle = (System.Runtime.InteropServices.GCHandle)handlePtr;
         // Only the handle's target is replaced. The same handle stays in the slot, and no new
         // allocation is made.
         handle.Target = t;
@@ -930,8 +930,8 @@ internal partial class Module1
     {
         // The stored target is cast back to RenderGameInterop. A null target gives null. A target
         // of any other type would throw InvalidCastException.
-        nint typePtr = (nint)(*(void**)(t));
-        System.Runtime.InteropServices.GCHandle handle = (System.Runtime.InteropServices.GCHandle)typePtr;
+        nint handlePtr = (nint)(*(void**)(t));
+        System.Runtime.InteropServices.GCHandle handle = (System.Runtime.InteropServices.GCHandle)handlePtr;
         return (RenderGameInterop)handle.Target;
     }
 
@@ -940,8 +940,8 @@ internal partial class Module1
     {
         // This reads the same as GetRenderInterop and returns the current target of the same
         // handle.
-        nint typePtr = (nint)(*(void**)(t));
-        System.Runtime.InteropServices.GCHandle handle = (System.Runtime.InteropServices.GCHandle)typePtr;
+        nint handlePtr = (nint)(*(void**)(t));
+        System.Runtime.InteropServices.GCHandle handle = (System.Runtime.InteropServices.GCHandle)handlePtr;
         return (RenderGameInterop)handle.Target;
     }
 
@@ -1176,7 +1176,7 @@ internal partial class Module1
             // A null destination skips the copy. Otherwise one uint is copied from _Src.
             if (_Pdest != null)
             {
-                *(uint*)(_Pdest) = *(uint*)(_Src);
+                *_Pdest = *_Src;
             }
             completed = true;
         }
@@ -1252,9 +1252,8 @@ internal partial class Module1
     {
         // PtrToStringAnsi returns null for a null pointer, so the notice is passed on as null in
         // that case.
-        String cLReference
-        = System.Runtime.InteropServices.Marshal.PtrToStringAnsi((System.IntPtr)(void*)(pStr));
-        ClientPresentations.ReportsAccessor.ReportErrorNotice(cLReference);
+        ClientPresentations.ReportsAccessor.ReportErrorNotice(
+            System.Runtime.InteropServices.Marshal.PtrToStringAnsi((System.IntPtr)pStr));
     }
 
     internal static void ReportVideoInfo(int frameCount, double errorRate)
@@ -1286,9 +1285,7 @@ internal partial class Module1
     internal static unsafe void StartTroubleShooting(sbyte* url)
     {
         // The URL is read as a null-terminated byte string using the default ANSI code page.
-        String cLReference
-        = new string(url);
-        ClientPresentations.TroubleShootingDialog.Start(cLReference);
+        ClientPresentations.TroubleShootingDialog.Start(new string(url));
     }
 
     internal static unsafe scope.ErrorCode* InitializeNegotiationWindow(
@@ -1314,7 +1311,7 @@ internal partial class Module1
         {
             QuitAppWindow((AppWindowBase*)t, 0);
         }
-        return (AppWindowBase.WindowMessageResult)0;
+        return AppWindowBase.WindowMessageResult.NotHandled;
 
     }
 
@@ -1330,11 +1327,11 @@ internal partial class Module1
         double width, height;
         int screenHeight;
         screenHeight = *screenH;
-        height = (double)screenHeight;
+        height = screenHeight;
         
         int screenWidth;
         screenWidth = *screenW;
-        width = (double)(screenWidth);
+        width = screenWidth;
         double maxHeight, maxWidth;
         double heightRatio;
         double widthRatio;
@@ -1345,8 +1342,8 @@ internal partial class Module1
         {
             if (screenHeight > maxScreenH)
             {
-                maxWidth = (double)maxScreenW;
-                maxHeight = (double)maxScreenH;
+                maxWidth = maxScreenW;
+                maxHeight = maxScreenH;
                 // When both sides are too large, the side that overshoots by the greater factor
                 // sets the scale. For example, 1920x1200 into 1280x720 gives factors 1.5 and
                 // 1.667, so the height wins: 720 * 1.6 = 1152, giving 1152x720.
@@ -1357,20 +1354,19 @@ internal partial class Module1
                 }
                 else
                 {
-                    screenWidth = (int)(maxHeight * widthRatio);
-                    *screenW = screenWidth;
+                    *screenW = (int)(maxHeight * widthRatio);
                     *screenH = maxScreenH;
                 }
             }
             else
             {
                 *screenW = maxScreenW;
-                *screenH = (int)((double)maxScreenW * heightRatio);
+                *screenH = (int)(maxScreenW * heightRatio);
             }
         }
         else if (screenHeight > maxScreenH)
         {
-            *screenW = (int)((double)maxScreenH * widthRatio);
+            *screenW = (int)(maxScreenH * widthRatio);
             *screenH = maxScreenH;
         }
     }
@@ -1392,8 +1388,8 @@ internal partial class Module1
     {
         // Freeing requires a handle from AllocNegoInteropHandle. The slot is set to null
         // afterwards.
-        nint typePtr = (nint)(*(void**)(t));
-        System.Runtime.InteropServices.GCHandle handle = (System.Runtime.InteropServices.GCHandle)typePtr;
+        nint handlePtr = (nint)(*(void**)(t));
+        System.Runtime.InteropServices.GCHandle handle = (System.Runtime.InteropServices.GCHandle)handlePtr;
         handle.Free();
         *(void**)(t) = null;
     }
@@ -1402,8 +1398,8 @@ internal partial class Module1
     [SecurityCritical]
     internal static unsafe NegoInteropHandle* SetNegoInterop(NegoInteropHandle* x, DispNegoInterop t)
     {
-        nint typePtr = (nint)(*(void**)(x));
-        System.Runtime.InteropServices.GCHandle handle = (System.Runtime.InteropServices.GCHandle)typePtr;
+        nint handlePtr = (nint)(*(void**)(x));
+        System.Runtime.InteropServices.GCHandle handle = (System.Runtime.InteropServices.GCHandle)handlePtr;
         // Only the target of the existing handle is replaced, and no new handle is allocated.
         handle.Target = t;
         return x;
@@ -1412,8 +1408,8 @@ internal partial class Module1
     [SecuritySafeCritical]
     internal static unsafe DispNegoInterop GetNegoInterop(NegoInteropHandle* t)
     {
-        nint typePtr = (nint)(*(void**)(t));
-        System.Runtime.InteropServices.GCHandle handle = (System.Runtime.InteropServices.GCHandle)typePtr;
+        nint handlePtr = (nint)(*(void**)(t));
+        System.Runtime.InteropServices.GCHandle handle = (System.Runtime.InteropServices.GCHandle)handlePtr;
         return (DispNegoInterop)handle.Target;
     }
 
@@ -1421,8 +1417,8 @@ internal partial class Module1
     internal static unsafe DispNegoInterop ReadNegoInterop(NegoInteropHandle* t)
     {
         // This returns the same result as GetNegoInterop.
-        nint typePtr = (nint)(*(void**)(t));
-        System.Runtime.InteropServices.GCHandle handle = (System.Runtime.InteropServices.GCHandle)typePtr;
+        nint handlePtr = (nint)(*(void**)(t));
+        System.Runtime.InteropServices.GCHandle handle = (System.Runtime.InteropServices.GCHandle)handlePtr;
         return (DispNegoInterop)handle.Target;
     }
 
@@ -1434,49 +1430,20 @@ internal partial class Module1
     [return: MarshalAs(UnmanagedType.U1)]
     internal static bool ShouldInitializeRuntime()
     {
-        int temp;
         // The result is true when __native_dllmain_reason equals uint.MaxValue, or when
         // __native_vcclrit_reason differs from uint.MaxValue. Otherwise it is true only when
         // __native_dllmain_reason is neither 0 nor 1.
         if (__native_dllmain_reason == uint.MaxValue)
         {
-            temp = 0;
-        } else
-        {
-            temp = 1;
+            return true;
         }
 
-        if(temp == 0)
+        if (__native_vcclrit_reason != uint.MaxValue)
         {
             return true;
         }
 
-        int temp0;
-        if (__native_vcclrit_reason == uint.MaxValue)
-        {
-            temp0 = 0;
-        }
-        else
-        {
-            temp0 = 1;
-        }
-
-        if (temp0 != 0)
-        {
-            return true;
-        }
-
-        int temp1;
-        if (__native_dllmain_reason != 1 && __native_dllmain_reason != 0)
-        {
-            temp1 = 1;
-        }
-        else
-        {
-            temp1 = 0;
-        }
-
-        return temp1 != 0;
+        return __native_dllmain_reason != 1 && __native_dllmain_reason != 0;
     }
 
 
@@ -1506,7 +1473,6 @@ internal partial class Module1
     internal static unsafe int DefaultDomainCallback(void* cookie)
     {
         // The callback does no work and always returns 0.
-        GC.KeepAlive(int.MaxValue);
         return 0;
     }
 
@@ -1514,11 +1480,9 @@ internal partial class Module1
     [return: MarshalAs(UnmanagedType.U1)]
     internal static bool IsInitializationNeeded()
     {
-        int temp;
         // Initialization is needed when HasPerProcess() holds and perProcessInitialized is not set yet, or when HasNative() holds,
         // nativeInitialized is clear and the native startup state is still 0.
-        temp = (HasPerProcess() && !perProcessInitialized || HasNative() && !nativeInitialized && __native_startup_state == 0) ? 1 : 0;
-        return temp != 0;
+        return HasPerProcess() && !perProcessInitialized || HasNative() && !nativeInitialized && __native_startup_state == 0;
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
@@ -1612,12 +1576,12 @@ internal partial class Module1
         // Interlocked.Exchange lets a single caller see unloadStarted change from 0 to 1.
         if (registeredForUnload != 0 && System.Threading.Interlocked.Exchange(ref unloadStarted, 1) == 0)
         {
-            bool temp0;
+            bool lastDomain;
             // The decrement happens before the callbacks run. UninitializeDefaultDomainNative runs only when the count reaches
             // 0, after the callbacks have finished.
-            temp0 = System.Threading.Interlocked.Decrement(ref initializedDomainCount) == 0;
+            lastDomain = System.Threading.Interlocked.Decrement(ref initializedDomainCount) == 0;
             RunAppExitCallbacks();
-            if (temp0)
+            if (lastDomain)
             {
                 UninitializeDefaultDomainNative();
             }
@@ -1633,10 +1597,10 @@ internal partial class Module1
         // is wrapped together with the original failure, so neither is lost.
         try
         {
-            bool temp;
-            temp = System.Threading.Interlocked.Decrement(ref initializedDomainCount) == 0;
+            bool lastDomain;
+            lastDomain = System.Threading.Interlocked.Decrement(ref initializedDomainCount) == 0;
             RunAppExitCallbacks();
-            if (temp)
+            if (lastDomain)
             {
                 UninitializeDefaultDomainNative();
             }
@@ -1669,7 +1633,7 @@ internal partial class Module1
     [DebuggerStepThrough]
     internal static unsafe void InitializeLanguageSupport(CrtImplementationDetails.LanguageSupport* t)
     {
-        bool temp = false;
+        bool counted = false;
         System.Runtime.CompilerServices.RuntimeHelpers.PrepareConstrainedRegions();
         try
         {
@@ -1683,16 +1647,16 @@ internal partial class Module1
             finally
             {
                 // The increment sits in the finally of a constrained region, so the count and the
-                // temp flag are updated together. Cleanup uses temp to undo the increment only
+                // counted flag are updated together. Cleanup uses counted to undo the increment only
                 // when it actually happened.
                 System.Threading.Interlocked.Increment(ref initializedDomainCount);
-                temp = true;
+                counted = true;
             }
             InitializeLanguageSupportNative(t);
         }
         catch (System.Exception Ex)
         {
-            if (temp)
+            if (counted)
             {
                 Cleanup(t, Ex);
             }
@@ -1702,7 +1666,7 @@ internal partial class Module1
         }
         catch
         {
-            if (temp)
+            if (counted)
             {
                 Cleanup(t, null);
             }
@@ -1724,8 +1688,8 @@ internal partial class Module1
     [SecurityCritical]
     internal static unsafe void FreeStringHandle(StringHandle* t)
     {
-        nint typePtr = (nint)(*(void**)(t));
-        System.Runtime.InteropServices.GCHandle handle = (System.Runtime.InteropServices.GCHandle)typePtr;
+        nint handlePtr = (nint)(*(void**)(t));
+        System.Runtime.InteropServices.GCHandle handle = (System.Runtime.InteropServices.GCHandle)handlePtr;
         handle.Free();
         *(void**)(t) = null;
     }
@@ -1734,8 +1698,8 @@ internal partial class Module1
     [SecurityCritical]
     internal static unsafe StringHandle* SetStringHandle(StringHandle* x, string t)
     {
-        nint typePtr = (nint)(*(void**)(x));
-        System.Runtime.InteropServices.GCHandle handle = (System.Runtime.InteropServices.GCHandle)typePtr;
+        nint handlePtr = (nint)(*(void**)(x));
+        System.Runtime.InteropServices.GCHandle handle = (System.Runtime.InteropServices.GCHandle)handlePtr;
         // Only the target of the existing handle is replaced, and the handle itself stays.
         handle.Target = t;
         return x;
@@ -1744,8 +1708,8 @@ internal partial class Module1
     [SecuritySafeCritical]
     internal static unsafe String GetStringHandle(StringHandle* t)
     {
-        nint typePtr = (nint)(*(void**)(t));
-        System.Runtime.InteropServices.GCHandle handle = (System.Runtime.InteropServices.GCHandle)typePtr;
+        nint handlePtr = (nint)(*(void**)(t));
+        System.Runtime.InteropServices.GCHandle handle = (System.Runtime.InteropServices.GCHandle)handlePtr;
         return (String)handle.Target;
     }
 
@@ -1756,10 +1720,10 @@ internal partial class Module1
         // This returns a boxed GCHandle made from lockHandle, or null when lockHandle is not set.
         if (lockHandle != null)
         {
-            nint typePtr = (nint)lockHandle;
-            return (System.ValueType)System.Runtime.InteropServices.GCHandle.FromIntPtr(typePtr);
+            nint handlePtr = (nint)lockHandle;
+            return System.Runtime.InteropServices.GCHandle.FromIntPtr(handlePtr);
         }
-        return (System.ValueType)null;
+        return null;
     }
 
     [SecurityCritical]
@@ -1775,9 +1739,7 @@ internal partial class Module1
     [return: MarshalAs(UnmanagedType.U1)]
     internal static bool IsLockCreated()
     {
-        int temp;
-        temp = GetLockObject() == null ? 0 : 1;
-        return temp != 0;
+        return GetLockObject() != null;
     }
 
     [SecurityCritical]
@@ -1873,34 +1835,32 @@ internal partial class Module1
     [SecurityCritical]
     internal static unsafe int _initatexit_m()
     {
-        bool temp0 = true;
-        int temp = 0;
-        if (InitializeLock() == temp0)
+        int result = 0;
+        if (InitializeLock())
         {
             // 256 bytes hold 32 eight-byte function-pointer slots, which matches the size of 32.
             // The begin pointer is stored encoded, and end equal to begin means the list is empty.
-            System.IntPtr typePtr = System.Runtime.InteropServices.Marshal.AllocHGlobal(256);
-            __onexitbegin_m = (delegate*<void>*)EncodePointer(typePtr.ToPointer());
+            System.IntPtr listPtr = System.Runtime.InteropServices.Marshal.AllocHGlobal(256);
+            __onexitbegin_m = (delegate*<void>*)EncodePointer(listPtr.ToPointer());
             __onexitend_m = __onexitbegin_m;
             __exit_list_size = 32;
-            temp = 1;
+            result = 1;
         }
         // This returns 1 only when the lock exists, and 0 otherwise, in which case nothing is
         // allocated.
-        return temp;
+        return result;
     }
 
     [DebuggerStepThrough]
     [SecurityCritical]
     internal static unsafe int _initatexit_app_domain()
     {
-        bool temp0 = true;
-        if (InitializeLock() == temp0)
+        if (InitializeLock())
         {
-            System.IntPtr typePtr = System.Runtime.InteropServices.Marshal.AllocHGlobal(256);
+            System.IntPtr listPtr = System.Runtime.InteropServices.Marshal.AllocHGlobal(256);
             // This uses the same 256-byte layout of 32 slots, with begin equal to end for an empty
             // list.
-            __onexitbegin_app_domain = (delegate*<void>*)EncodePointer(typePtr.ToPointer());
+            __onexitbegin_app_domain = (delegate*<void>*)EncodePointer(listPtr.ToPointer());
             __onexitend_app_domain = __onexitbegin_app_domain;
             __exit_list_size_app_domain = 32;
         }
