@@ -13,7 +13,7 @@ public class RenderGameInterop : IDisposable
 {
 	ClientPresentations.RenderGame		m_game;
 	// The native window that receives the game window's messages.
-	unsafe static AppWindowBase* wd;
+	unsafe static AppWindowBase* appWindow;
 	public static int FAIL_CODE = -1;
 	public static bool FAIL_BOOL = false;
 	public RenderGameInterop()
@@ -44,7 +44,7 @@ public class RenderGameInterop : IDisposable
 	/// </summary>
 	public unsafe void CreateGameWindow(IntPtr nativeWindow)
 	{
-		wd = (AppWindowBase*)nativeWindow.ToPointer();
+		appWindow = (AppWindowBase*)nativeWindow.ToPointer();
 		m_game = new ClientPresentations.RenderGame();
 		HwndSource.FromHwnd(new WindowInteropHelper(m_game).EnsureHandle()).AddHook(WndProc);
 		m_game.Show();
@@ -58,9 +58,9 @@ public class RenderGameInterop : IDisposable
     {
 		unsafe 
 		{ 
-		   	if(wd != null)
+		   	if(appWindow != null)
 			{
-				AppWindowBase.WindowMessageResult res = wd->WndProc((HWND__*)hwnd.ToPointer(), (uint) msg, (ulong)(wParam.ToInt64()), lParam.ToInt64());
+				AppWindowBase.WindowMessageResult res = appWindow->WndProc((HWND__*)hwnd.ToPointer(), (uint) msg, (ulong)(wParam.ToInt64()), lParam.ToInt64());
 				if(res==AppWindowBase.WindowMessageResult.Handled)
 			   	{
 					handled = true;
